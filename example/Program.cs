@@ -29,7 +29,9 @@ namespace Example
 			{
 				Lang = new XmlDocument();
 				Lang.Load(args[1]);
-				args = new string[]{args[2],args.Length > 3 ? args[3] : ""};
+				string[] b = new string[args.Length - 2];
+				Array.Copy(args,2,b,0,b.Length);
+				args = b;
 			}
 			switch (args[0])
 			{

@@ -64,15 +64,26 @@ namespace Library
 		public static void PushControl(XmlElement e,Control c)
 		{
 			XmlElement x = PushText(e,c.Name,c.Text);
-			if (c is CtrlStringTable)
-				PushXml(x,((CtrlStringTable)c).Table.Document);
-			if (c is CtrlLangDocument)
-				PushXml(x,((CtrlLangDocument)c).Document);
+			XmlDocument d = DocumentOf(c);
+			if (d != null)
+				PushXml(x,d);
 			if (c is MenuStrip)
 				PushItems(x,((MenuStrip)c).Items);
 			foreach (Control k in c.Controls)
 				if (k.Name.Length > 0)
 					PushControl(x,k);
+		}
+		/// <summary>
+		/// The document that a CtrlStringTable or a CtrlLangDocument carries; null for others.
+		/// </summary>
+		private static XmlDocument DocumentOf(Control c)
+		{
+			XmlDocument a = null;
+			if (c is CtrlStringTable)
+				a = ((CtrlStringTable)c).Table.Document;
+			if (c is CtrlLangDocument)
+				a = ((CtrlLangDocument)c).Document;
+			return(a);
 		}
 		private static XmlElement PushText(XmlElement e,string name,string text)
 		{
@@ -106,10 +117,9 @@ namespace Library
 			{
 				if (x.HasAttribute("Text"))
 					c.Text = x.GetAttribute("Text");
-				if (c is CtrlStringTable)
-					PullXml(x,((CtrlStringTable)c).Table.Document);
-				if (c is CtrlLangDocument)
-					PullXml(x,((CtrlLangDocument)c).Document);
+				XmlDocument d = DocumentOf(c);
+				if (d != null)
+					PullXml(x,d);
 				if (c is MenuStrip)
 					PullItems(x,((MenuStrip)c).Items);
 				foreach (Control k in c.Controls)
