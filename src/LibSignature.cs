@@ -419,6 +419,7 @@ namespace Library
 								}
 								b.Dispose();
 							}
+							f.Dispose();
 						}
 						e.Handled = true;
 					}
